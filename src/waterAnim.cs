@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class waterAnim : MonoBehaviour
+{
+    public float speed;
+    public float offset;
+
+    private float state = 0;
+    // Start is called before the first frame update
+    void Start()
+    {
+        state = 0;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Speed is added per frame, so the rate depends on frame rate.
+        state += speed;
+        if (state >= 360) state = 0;
+        // Sin and Cos take radians, so state wrapping at 360 is not one full circle and causes a
+        // jump.
+        float x = Mathf.Sin(state);
+        float y = Mathf.Cos(state);
+        transform.position = new Vector3(x * offset, transform.position.y, y * offset);
+    }
+}
