@@ -21,6 +21,11 @@ public class AreaHandler : MonoBehaviour
     public GameObject WinCanvas;
     private bool playingAnim;
 
+    private void Awake()
+    {
+        _instance = this;
+    }
+
     /// <summary>
     /// The intro runs in the playingAnimation state so PlayerMovement ignores input until the
     /// camera reaches the player.
@@ -41,10 +46,12 @@ public class AreaHandler : MonoBehaviour
         {
             if (WasteContainer[i].transform.childCount == 0)
             {
-                // This runs every frame for each empty group, so the sound restarts each frame
-                // while a group stays empty.
+                // The sound plays once, when the group's plant turns on.
+                if (!PlantContainer[i].activeSelf)
+                {
+                    PlayerCam.GetComponent<AudioSource>().Play();
+                }
                 PlantContainer[i].SetActive(true);
-                PlayerCam.GetComponent<AudioSource>().Play();
             }
             else
             {

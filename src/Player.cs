@@ -49,7 +49,7 @@ public class Player : MonoBehaviour
             // the frame.
             MetalInventory += carriedObject.GetComponent<Waste>().MetalGain;
             Destroy(carriedObject);
-            animator.SetBool("Deposit", false);
+            animator.SetBool("Deposit", true);
             return true;
         }
         return false;

@@ -18,10 +18,9 @@ public class waterAnim : MonoBehaviour
         // Speed is added per frame, so the rate depends on frame rate.
         state += speed;
         if (state >= 360) state = 0;
-        // Sin and Cos take radians, so state wrapping at 360 is not one full circle and causes a
-        // jump.
-        float x = Mathf.Sin(state);
-        float y = Mathf.Cos(state);
+        // state is in degrees, wrapping at 360; Sin and Cos take radians.
+        float x = Mathf.Sin(state * Mathf.Deg2Rad);
+        float y = Mathf.Cos(state * Mathf.Deg2Rad);
         transform.position = new Vector3(x * offset, transform.position.y, y * offset);
     }
 }
