@@ -40,7 +40,9 @@ public class Session
 
     public List<string> Start()
     {
+        // The first frame loads the scene, the second starts it.
         SceneManager.LoadScene("TitleScreen");
+        Engine.Frame();
         Engine.Frame();
         return Flush(true);
     }
@@ -130,7 +132,7 @@ public class Session
 
     private static void Frames(float seconds)
     {
-        for (int i = Math.Max(1, (int)Math.Round(seconds / Engine.Step)); i > 0 && !Engine.QuitCalled; i--)
+        for (int i = Math.Max(1, (int)Math.Round(seconds / Engine.Step)); i > 0; i--)
         {
             Engine.Frame();
         }
@@ -187,7 +189,7 @@ public class Session
             lines.Add($"[{Time.time:F2}s] scene {Engine.SceneName} | state {(state == null ? "-" : state.State.ToString())}"
                 + $" | metal {(player == null ? "-" : player.MetalInventory.ToString())}"
                 + $" | carrying {(player == null || player.carriedObject == null ? "nothing" : player.carriedObject.name)}"
-                + $" | upgrades {(shop == null ? "-" : string.Join(",", shop.UnlockedUpgrades.Select(u => u.Name)))}"
+                + $" | upgrades {(shop == null ? "-" : string.Join(",", shop.UnlockedUpgrades.Select(u => u.Name).DefaultIfEmpty("none")))}"
                 + $" | showing {string.Join(", ", showing.Select(o => o.name))}");
         }
         return lines;

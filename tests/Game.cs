@@ -12,11 +12,19 @@ public abstract class Game
 {
     private readonly Session session = new Session();
 
-    // Starts the level from the title menu and waits out the intro.
-    protected void Level()
+    protected static Player Robot { get { return Get<Player>("Robot"); } }
+
+    protected List<string> Title()
     {
-        session.Start();
+        return session.Start();
+    }
+
+    // Starts the level from the title menu, waits out the intro and sets the robot's metal.
+    protected void Level(int metal = 0)
+    {
+        Title();
         Run("click Start", "wait 2.6");
+        Robot.MetalInventory = metal;
     }
 
     // Runs the commands and gives back every line they printed.
@@ -33,5 +41,10 @@ public abstract class Game
     protected static T Get<T>(string name)
     {
         return Session.Find(name).GetComponent<T>();
+    }
+
+    protected static bool Shown(string name)
+    {
+        return Session.Find(name).activeInHierarchy;
     }
 }
