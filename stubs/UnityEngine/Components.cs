@@ -39,7 +39,7 @@ namespace UnityEngine
     }
 
     // Keeps its parameters for the host to read.
-    public class Animator : Behaviour
+    public class Animator : Component
     {
         public readonly SortedDictionary<string, object> parameters = new SortedDictionary<string, object>();
 
@@ -49,7 +49,7 @@ namespace UnityEngine
         public float GetFloat(string name) { return parameters.TryGetValue(name, out object value) ? (float)value : 0; }
     }
 
-    public class AudioSource : Behaviour
+    public class AudioSource : Component
     {
         public int plays { get; private set; }
 
@@ -60,11 +60,11 @@ namespace UnityEngine
         }
     }
 
-    public class Camera : Behaviour
+    public class Camera : Component
     {
     }
 
-    public class Canvas : Behaviour
+    public class Canvas : Component
     {
     }
 }

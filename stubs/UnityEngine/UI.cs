@@ -3,13 +3,13 @@ using System;
 
 namespace UnityEngine.UI
 {
-    public class Text : Behaviour
+    public class Text : Component
     {
         public string text { get; set; } = "";
         public Color color { get; set; } = new Color(0, 0, 0);
     }
 
-    public class Button : Behaviour
+    public class Button : Component
     {
         public bool interactable { get; set; } = true;
         public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
