@@ -33,11 +33,6 @@ namespace UnityEngine
         {
             Engine.Destroy(obj);
         }
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     public class ScriptableObject : Object
@@ -123,7 +118,6 @@ namespace UnityEngine
         public override string name
         {
             get { return gameObject.name; }
-            set { gameObject.name = value; }
         }
 
         public T GetComponent<T>()
