@@ -157,7 +157,6 @@ public static class Scenes
     private static Upgrade NewUpgrade(string name, int metalCost)
     {
         Upgrade upgrade = ScriptableObject.CreateInstance<Upgrade>();
-        upgrade.name = name;
         upgrade.Name = name;
         upgrade.MetalCost = metalCost;
         return upgrade;

@@ -9,18 +9,17 @@ public class RuleTests : Game
     public void WeightDecidesWhatCanBeGrabbed()
     {
         Level();
-        Player player = Get<Player>("Robot");
         Run("enter Robot Can", "press e");
-        Assert.Equal("Can", player.carriedObject.name);
+        Assert.Equal("Can", Robot.carriedObject.name);
         Run("press e", "exit Robot Can", "enter Robot Fridge", "enter Robot Tire", "press e");
-        Assert.True(player.carriedObject == null);
-        player.MetalInventory = 8;
+        Assert.True(Robot.carriedObject == null);
+        Robot.MetalInventory = 8;
         Run("enter Shop Robot", "click Buy Lifting1", "press e");
-        Assert.Equal("Tire", player.carriedObject.name);
+        Assert.Equal("Tire", Robot.carriedObject.name);
         Run("press e", "press e");
-        Assert.True(player.carriedObject == null);
+        Assert.True(Robot.carriedObject == null);
         Run("click Buy Lifting2", "press e");
-        Assert.Equal("Fridge", player.carriedObject.name);
+        Assert.Equal("Fridge", Robot.carriedObject.name);
     }
 
     [Fact]
