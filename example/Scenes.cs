@@ -128,7 +128,7 @@ public static class Scenes
         Engine.SetField(rock, "upgrade", lifting2);
 
         waterAnim water = Body("Sea", null, new Vector3(0, -0.5f, 8), "Water").AddComponent<waterAnim>();
-        water.speed = 1;
+        water.speed = 50;
         water.offset = 8;
         Body("Planet", null, default, "World");
         Make("Cloud", null, new Vector3(0, 10, 0)).AddComponent<Cloud>();

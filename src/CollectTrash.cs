@@ -54,10 +54,10 @@ public class CollectTrash : MonoBehaviour
                             // A kinematic, non-colliding body lets the position set each frame
                             // move the waste without physics pushing it back.
                             carriedObject.GetComponent<Rigidbody>().isKinematic = true;
+                            // The first liftable item inside the cone is taken; a too-heavy one
+                            // lets the next be tried.
+                            return;
                         }
-                        // The method returns on the first item inside the cone even when it is too
-                        // heavy, so no other item is tried that press.
-                        return;
                     }
                 }
             }

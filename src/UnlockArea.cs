@@ -34,9 +34,9 @@ public class UnlockArea : Interactable
     // UI is shown when player enters the unlock-area
     private void OnTriggerEnter(Collider other)
     {
-        // The menu opens only when no other interactable is open and the requirements are met; any
-        // collider can trigger it.
-        if (IngameStateManager.Instance.State != IngameStateManager.States.interactableOpen && CheckUnlock())
+        // The menu opens for the player only, when no other interactable is open and the
+        // requirements are met.
+        if (other.CompareTag("Player") && IngameStateManager.Instance.State != IngameStateManager.States.interactableOpen && CheckUnlock())
         {
             IngameStateManager.Instance.SetState(IngameStateManager.States.interactableOpen);
             changedState = true;
@@ -50,7 +50,10 @@ public class UnlockArea : Interactable
 
     private void OnTriggerExit(Collider other)
     {
-        DisableMenu();
+        if (other.CompareTag("Player"))
+        {
+            DisableMenu();
+        }
     }
 
     /// <summary>

@@ -15,8 +15,8 @@ public class waterAnim : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Speed is added per frame, so the rate depends on frame rate.
-        state += speed;
+        // Speed is in degrees per second.
+        state += speed * Time.deltaTime;
         if (state >= 360) state = 0;
         // state is in degrees, wrapping at 360; Sin and Cos take radians.
         float x = Mathf.Sin(state * Mathf.Deg2Rad);

@@ -125,7 +125,7 @@ public class RuleTests : Game
     }
 
     [Fact]
-    public void CollectTrashGrabsTheFirstWasteInItsConeByWeightAndDropsIt()
+    public void CollectTrashGrabsTheFirstLiftableWasteInItsConeAndDropsIt()
     {
         Level(3);
         GameObject collector = new GameObject("Collector");
@@ -135,7 +135,8 @@ public class RuleTests : Game
         collector.SendMessage("OnTriggerEnter", Get<Collider>("Tire"));
         collector.SendMessage("OnTriggerEnter", Get<Collider>("Can"));
         Run("press space");
-        Assert.True(collect.carriedObject == null);
+        Assert.Equal("Can", collect.carriedObject.name);
+        Run("press space");
         Run("enter Shop Robot", "click Buy Lifting1", "press space");
         Rigidbody tire = Get<Rigidbody>("Tire");
         Assert.True(collect.carriedObject == tire.gameObject && tire.isKinematic && !tire.detectCollisions);
