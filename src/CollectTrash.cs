@@ -35,10 +35,10 @@ public class CollectTrash : MonoBehaviour
             {
                 foreach (GameObject currentTrash in trashList)
                 {
-                    var v3T = currentTrash.transform.position - transform.position;
+                    var toTrash = currentTrash.transform.position - transform.position;
                     // Only waste within halfGrabAngle degrees of the forward direction can be
                     // grabbed; Vector3.Angle is never negative.
-                    if (Mathf.Abs(Vector3.Angle(transform.forward, v3T)) < halfGrabAngle)
+                    if (Mathf.Abs(Vector3.Angle(transform.forward, toTrash)) < halfGrabAngle)
                     {
                         // Weight 1 can always be lifted, while weight 2 needs lifting1 and weight
                         // 3 needs lifting2; any other weight is never lifted.

@@ -59,9 +59,8 @@ public class Player : MonoBehaviour
     void Update()
     {
         GameObject closestWaste = null;
-        // Despite its name, this holds the smallest squared distance, so the nearest item that can
-        // be lifted wins.
-        float closestWasteAngle = Mathf.Infinity;
+        // The smallest squared distance so far, so the nearest item that can be lifted wins.
+        float closestWasteSqrDistance = Mathf.Infinity;
         // Iterating a copy allows destroyed entries (null) to be removed during the loop.
         foreach (GameObject trash in trashList.ToArray())
         {
@@ -70,19 +69,19 @@ public class Player : MonoBehaviour
                 trashList.Remove(trash);
                 continue;
             }
-            var v3T = trash.transform.position - transform.position;
+            var toTrash = trash.transform.position - transform.position;
             // The grab cone faces -forward, matching movement, which pushes along -forward.
-            if (Mathf.Abs(Vector3.Angle(-transform.forward, v3T)) < halfGrabAngle)
+            if (Mathf.Abs(Vector3.Angle(-transform.forward, toTrash)) < halfGrabAngle)
             {
                 if ((trash.GetComponent<Waste>().Weight == 1 || (trash.GetComponent<Waste>().Weight == 2 && UpgradeManager.Instance.UnlockedUpgrades.Contains(lifting1))
                    || (trash.GetComponent<Waste>().Weight == 3 && UpgradeManager.Instance.UnlockedUpgrades.Contains(lifting2))) &&
-                   (trash.transform.position - transform.position).sqrMagnitude < closestWasteAngle)
+                   (trash.transform.position - transform.position).sqrMagnitude < closestWasteSqrDistance)
                 {
                     closestWaste = trash;
-                    closestWasteAngle = (trash.transform.position - transform.position).sqrMagnitude;
+                    closestWasteSqrDistance = (trash.transform.position - transform.position).sqrMagnitude;
                 }
             }
-            else if (carriedObject != trash.gameObject) // trash outside the grab angle, hide its menu unless it is carried
+            else if (carriedObject != trash) // trash outside the grab angle, hide its menu unless it is carried
             {
                 trash.GetComponent<Waste>().DisableMenu();
             }
@@ -93,9 +92,9 @@ public class Player : MonoBehaviour
             closestWaste.GetComponent<Waste>().ShowMenu();
             // This expects the waste's menu canvas at child 0 of child 0; it is turned to keep
             // only its yaw, with a 180° roll.
-            closestWaste.transform.GetChild(0).GetChild(0).transform.LookAt(transform);
-            closestWaste.transform.GetChild(0).GetChild(0).transform.rotation =
-                Quaternion.Euler(0, closestWaste.transform.GetChild(0).GetChild(0).transform.rotation.eulerAngles.y, 180);
+            closestWaste.transform.GetChild(0).GetChild(0).LookAt(transform);
+            closestWaste.transform.GetChild(0).GetChild(0).rotation =
+                Quaternion.Euler(0, closestWaste.transform.GetChild(0).GetChild(0).rotation.eulerAngles.y, 180);
         }
 
         if (Input.GetKeyDown("e"))
